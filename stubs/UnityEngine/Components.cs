@@ -31,38 +31,46 @@ namespace UnityEngine
 
     public static class Physics
     {
-        static int boxesFrame = -1;
+        static List<GameObject> boxesScene;
+        static int boxesFrame;
         static List<BoxCollider> boxes;
+        static (Vector3 min, Vector3 max)[] bounds;
 
         static List<BoxCollider> Boxes()
         {
-            if (boxesFrame != Engine.frame)
+            if (boxesScene != Engine.Scene())
             {
-                boxesFrame = Engine.frame;
-                boxes = Engine.Scene().SelectMany(g => g.components.OfType<BoxCollider>()).ToList();
+                boxesScene = Engine.Scene();
+                boxes = boxesScene.SelectMany(g => g.components.OfType<BoxCollider>()).ToList();
+                boxesFrame = -1;
             }
-            return boxes.Where(b => !b.destroyed && b.gameObject.activeInHierarchy).ToList();
+            return boxes;
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity);
 
-        /// <summary>The nearest box along the ray; a box that holds the origin is skipped.</summary>
+        /// <summary>The nearest box along the ray; a box that holds the origin is skipped. Boxes are placed once a frame.</summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
+            var all = Boxes();
+            if (boxesFrame != Engine.frame)
+            {
+                boxesFrame = Engine.frame;
+                bounds = all.Select(b => (b.Min, b.Max)).ToArray();
+            }
             hitInfo = default;
             float best = maxDistance;
-            foreach (var b in Boxes())
+            Vector3 o = ray.origin, d = ray.direction;
+            for (int i = 0; i < bounds.Length; i++)
             {
-                Vector3 min = b.Min, max = b.Max, o = ray.origin, d = ray.direction;
+                var (min, max) = bounds[i];
                 if (o.x >= min.x && o.x <= max.x && o.y >= min.y && o.y <= max.y && o.z >= min.z && o.z <= max.z)
                     continue;
-                float near = 0, far = float.PositiveInfinity;
-                if (!Slab(o.x, d.x, min.x, max.x, ref near, ref far) || !Slab(o.y, d.y, min.y, max.y, ref near, ref far) || !Slab(o.z, d.z, min.z, max.z, ref near, ref far))
-                    continue;
-                if (near <= best)
+                float near = 0, far = best;
+                if (Slab(o.x, d.x, min.x, max.x, ref near, ref far) && Slab(o.y, d.y, min.y, max.y, ref near, ref far) && Slab(o.z, d.z, min.z, max.z, ref near, ref far))
                 {
                     best = near;
-                    hitInfo.transform = b.transform;
+                    hitInfo.transform = all[i].transform;
                 }
             }
             return hitInfo.transform != null;
@@ -91,7 +99,7 @@ namespace UnityEngine
         internal static void Contacts(ref HashSet<(int, int)> previous)
         {
             var now = new HashSet<(int, int)>();
-            var all = Engine.Scene().SelectMany(g => g.components.OfType<BoxCollider>()).ToList();
+            var all = Boxes();
             var bodies = all.Where(c => c.GetComponent<Rigidbody>() != null).ToList();
             foreach (var a in bodies)
                 foreach (var b in all)

@@ -31,6 +31,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            scene = null;
             roots.Clear(); invokes.Clear(); routines.Clear(); destroys.Clear(); contacts.Clear();
             Resources.assets.Clear();
             now = 0; frame = 0; pendingScene = null; quit = false; errors = 0;
@@ -58,11 +59,14 @@ namespace UnityEngine
                     yield return g;
         }
 
-        /// <summary>The active objects of the scene, in order.</summary>
-        public static List<GameObject> Scene() => roots.ToArray().SelectMany(r => Tree(r, false)).ToList();
+        static List<GameObject> scene;
+
+        /// <summary>The active objects of the scene, in order; kept until something changes.</summary>
+        public static List<GameObject> Scene() => scene ??= roots.ToArray().SelectMany(r => Tree(r, false)).ToList();
 
         internal static void Refresh(GameObject go)
         {
+            scene = null;
             if (building || go.prefab)
                 return;
             foreach (var g in Tree(go, true).ToList())
@@ -117,14 +121,14 @@ namespace UnityEngine
             Each("Update");
             foreach (var r in routines.ToArray())
             {
-                if (!routines.Contains(r) || r.frame >= frame || r.wake > now)
+                if (!routines.Contains(r) || r.frame >= frame || !Due(r.wake))
                     continue;
                 if (r.owner.destroyed || !r.owner.gameObject.activeInHierarchy)
                     routines.Remove(r);
                 else
                     Step(r);
             }
-            foreach (var i in invokes.Where(i => i.due <= now).OrderBy(i => i.due).ToList())
+            foreach (var i in invokes.Where(i => Due(i.due)).OrderBy(i => i.due).ToList())
             {
                 invokes.Remove(i);
                 if (!i.owner.destroyed)
@@ -132,7 +136,7 @@ namespace UnityEngine
             }
             foreach (var a in Scene().SelectMany(g => g.components.OfType<Animator>()).Where(a => a.isOn).ToList())
                 a.Advance(Time.deltaTime);
-            foreach (var d in destroys.Where(d => d.Value <= now).ToList())
+            foreach (var d in destroys.Where(d => Due(d.Value)).ToList())
             {
                 destroys.Remove(d.Key);
                 DestroyNow(d.Key);
@@ -140,6 +144,9 @@ namespace UnityEngine
             if (pendingScene is int index)
                 Load(index);
         }
+
+        // Game time sums steps of 0.02 s, so a timer is due within a small tolerance.
+        static bool Due(double time) => time <= now + 1e-6;
 
         static void Each(string message)
         {
@@ -191,6 +198,7 @@ namespace UnityEngine
 
         static void DestroyNow(Object obj)
         {
+            scene = null;
             if (obj.destroyed)
                 return;
             if (obj is GameObject go)
@@ -236,6 +244,7 @@ namespace UnityEngine
         /// <summary>Takes a host-built object out of the scene, to serve as a prefab or resource.</summary>
         public static GameObject Prefab(GameObject go)
         {
+            scene = null;
             roots.Remove(go);
             foreach (var g in Tree(go, true))
                 g.prefab = true;

@@ -51,6 +51,7 @@ namespace UnityEngine
             transform = new Transform();
             Attach(transform);
             Engine.roots.Add(this);
+            Engine.Refresh(this);
         }
 
         public GameObject gameObject => this;
@@ -122,7 +123,14 @@ namespace UnityEngine
         public bool enabled
         {
             get => isEnabled;
-            set { isEnabled = value; if (gameObject != null) Engine.Refresh(gameObject); }
+            set
+            {
+                if (isEnabled == value)
+                    return;
+                isEnabled = value;
+                if (gameObject != null)
+                    Engine.Refresh(gameObject);
+            }
         }
 
         internal override void Sync()
