@@ -91,12 +91,12 @@ public static class Host
     /// <summary>A frame with the finger down, then the release, where the button's onClick runs.</summary>
     static void Tap(string buttonName)
     {
-        var button = buttonName == null ? null : Find<Button>(buttonName);
         Input.down = Input.held = true;
         Input.touches = new[] { new Touch { phase = TouchPhase.Began } };
         Engine.Frame();
         Input.Release();
-        if (button != null && button.gameObject.activeInHierarchy && button.interactable)
+        var button = buttonName == null ? null : Find<Button>(buttonName);
+        if (button != null && button.interactable)
             button.onClick.Invoke();
         Lift();
     }

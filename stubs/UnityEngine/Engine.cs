@@ -107,12 +107,7 @@ namespace UnityEngine
         {
             frame++;
             now += Time.deltaTime;
-            foreach (var b in Live())
-                if (b.isOn && !b.started)
-                {
-                    b.started = true;
-                    Call(b, "Start");
-                }
+            Starts();
             if (Time.timeScale > 0)
             {
                 Each("FixedUpdate");
@@ -142,7 +137,21 @@ namespace UnityEngine
                 DestroyNow(d.Key);
             }
             if (pendingScene is int index)
+            {
                 Load(index);
+                Starts();
+            }
+        }
+
+        // Start, before the first Update; a new scene's runs as it loads, before anything is shown.
+        static void Starts()
+        {
+            foreach (var b in Live())
+                if (b.isOn && !b.started)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
         }
 
         // Game time sums steps of 0.02 s, so a timer is due within a small tolerance.
