@@ -12,13 +12,15 @@ using UnityEngine.UI;
 /// </summary>
 public static class Host
 {
-    public static void Main(string[] args)
+    /// <summary>Exits with 1 when a script threw, as the engine's log would show.</summary>
+    public static int Main(string[] args)
     {
         Console.OutputEncoding = Encoding.UTF8;
         Boot(args.Length > 0 ? args[0] : null);
         string line;
         while (!Engine.quit && (line = Console.ReadLine()) != null)
             Do(line);
+        return Engine.errors > 0 ? 1 : 0;
     }
 
     /// <summary>Loads scene 0, hands the billing strategy to StartManage as the SDK does, and runs the first frame.</summary>

@@ -180,6 +180,8 @@ public static class Scenes
         Txt(slider, "BadgeText");
         select.BuyButton = Btn(selectObj, "BuyButton", select.OnBuyPlayer);
         select.BuyButtonText = Txt(select.BuyButton.gameObject, "BuyButtonText");
+        select.BuyButton.gameObject.SetActive(false);
+        select.Forbidden.gameObject.SetActive(false);
         Fill(select, select.BuyPlane, "BuyText WXtsText");
         select.BuyReturnButton = Btn(select.BuyPlane, "BuyReturnButton", select.OnBuyReturnButton);
         Btn(select.BuyPlane, "ChouZhi", select.On_ChouZhi);

@@ -23,7 +23,7 @@ namespace UnityEngine
         /// <summary>The host's builder of each scene, by build index.</summary>
         public static Action[] scenes;
         /// <summary>True while a builder runs: objects get no messages until the scene is built.</summary>
-        public static bool building;
+        internal static bool building;
         /// <summary>Set when the activity ends the program.</summary>
         public static bool quit;
         /// <summary>Exceptions thrown by the scripts, each printed and counted, as the engine logs them.</summary>

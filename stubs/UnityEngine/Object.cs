@@ -25,10 +25,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public override bool Equals(object other) => other is Object o && this == o;
-
-        public override int GetHashCode() => id;
-
         public static GameObject Instantiate(GameObject original) => Engine.Clone(original);
 
         public static void Destroy(Object obj, float t = 0f) => Engine.Destroy(obj, t);
@@ -103,7 +99,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
