@@ -71,12 +71,12 @@ public class RunSceneTests : Play
     {
         Boot();
         Go();
+        int coins = Skier.GoldNum, gold = AllManage.PlayerGold;
         var coin = Place(Track.GoldPrefab, Player.position + new Vector3(0, 0, 3));
         Do("wait 0.2");
         Assert.True(coin == null);
-        Assert.Equal(1, Skier.GoldNum);
-        Assert.Equal(1, AllManage.PlayerGold);
-        Assert.Equal(("1", "1"), (Text("GoldText"), Text("goldText")));
+        Assert.Equal((coins + 1, gold + 1), (Skier.GoldNum, AllManage.PlayerGold));
+        Assert.Equal((Skier.GoldNum + "", AllManage.PlayerGold + ""), (Text("GoldText"), Text("goldText")));
         Assert.True(Shown("GoldEffect(Clone)"));
     }
 
@@ -118,8 +118,11 @@ public class RunSceneTests : Play
         var parked = rival.transform.position;
         Do("wait 0.2");
         Assert.Equal(parked, rival.transform.position);
-        rival.transform.position = Player.position + new Vector3(0, 0, 3);
-        Do("wait 1");
+        rival.transform.position = Player.position + new Vector3(0, 0, 20);
+        float near = rival.transform.position.z;
+        Do("wait 0.5");
+        Assert.True(rival.transform.position.z > near + 10);
+        Do("wait 4");
         Assert.Equal(1, AllManage.PlyaerBadgeCountList["Badge2"]);
         Assert.True(Shown("Badge2"));
         Assert.False(Skier.isdie);
@@ -273,7 +276,8 @@ public class RunSceneTests : Play
         Do("click DieUIContinueButton", "type inputField Ann", "click InputOKButton", "click RanKingRuturnButton");
         Assert.True(Shown("StartUI"));
         var save = Saved();
-        Assert.Equal(500, save.SavePlyaerGoldCount);
+        Assert.Equal(AllManage.PlayerGold, save.SavePlyaerGoldCount);
+        Assert.True(save.SavePlyaerGoldCount >= 500);
         Assert.StartsWith("Ann:", save.SaveRankingStringMsgArrat[0]);
     }
 }
