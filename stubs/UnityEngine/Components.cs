@@ -24,7 +24,7 @@ namespace UnityEngine
 
     public class Collision
     {
-        public Collider collider;
+        internal Collider collider;
         public Transform transform => collider.transform;
     }
 
