@@ -228,7 +228,7 @@ namespace UnityEngine
             }
         }
 
-        public static void LoadScene(int index) => pendingScene = index;
+        internal static void LoadScene(int index) => pendingScene = index;
 
         /// <summary>Destroys every root not kept by DontDestroyOnLoad, builds the scene, then wakes it.</summary>
         public static void Load(int index)
