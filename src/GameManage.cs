@@ -209,9 +209,7 @@ public class GameManage : MonoBehaviour
     {
         GameObject temp = Instantiate(buttonAudio);
         Destroy(temp, 1f);
-        // Resume writes a fixed 35, not AllManage.selectPalyerSpeed that MyPlayer.Start used, so
-        // the speed after a pause can differ from the starting one.
-        player.GetComponent<MyPlayer>().MoveSpeed = 35;
+        player.GetComponent<MyPlayer>().MoveSpeed = AllManage.selectPalyerSpeed;
         AllManage.IsStop = false;
         StopUI.SetActive(false);
         // TimeJs is started and stopped by its string name; StopCoroutine with that name needs
@@ -469,9 +467,9 @@ public class GameManage : MonoBehaviour
                     {
                         AllManage.RanKing10Array[j] = AllManage.RanKing10Array[j - 1];
                     }
-                    // When the shift reaches the insert position the new distance is written in
-                    // and the ranking is marked for a name.
-                    if ((j - 1) == i)
+                    // When the shift reaches the insert position, or the insert position is the
+                    // last slot, the new distance is written in and the ranking is marked for a name.
+                    if ((j - 1) == i || j == i)
                     {
                         AllManage.I = i;
                         AllManage.RanKing10Array[i] = currentDistanceNum;

@@ -55,7 +55,7 @@ public class RanKingS : MonoBehaviour
                 {
                     textArray[i].text = textArray[i - 1].text;
                     AllManage.RankingStringMsgArrat[i] = AllManage.RankingStringMsgArrat[i - 1];
-                    if ((i - 1) == AllManage.I)
+                    if ((i - 1) == AllManage.I || i == AllManage.I)
                     {
                         textArray[AllManage.I].text = AllManage.PlayerName + ":" + AllManage.RanKing10Array[AllManage.I] + "米";
                         AllManage.RankingStringMsgArrat[AllManage.I] = textArray[AllManage.I].text;

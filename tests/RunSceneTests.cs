@@ -184,6 +184,7 @@ public class RunSceneTests : Play
     public void Pause_stops_the_run_and_settings_switch_music_sounds_and_snow()
     {
         Boot();
+        Reboot(s => s.SavespeedInfoList[0] = 50);
         Go();
         var rival = Place(Track.EnemyList[1], Player.position + new Vector3(5, 0, 20));
         var snow = Find("Snow").transform;
@@ -197,7 +198,7 @@ public class RunSceneTests : Play
         Assert.False(Shown("particleEffect"));
         Assert.Equal((false, false, false), (AllManage.isplayMusic, AllManage.isPlayAudio, AllManage.isSnow));
         Do("click SettingUIReturn", "click SetUIReturnButton", "wait 1.1");
-        Assert.Equal(35, Skier.MoveSpeed);
+        Assert.Equal(50, Skier.MoveSpeed);
         Assert.NotEqual(still.Item1, Text("Timetext4"));
         Assert.True(snow.position.z > still.Item3.z);
         Do("click StopButton", "click SetUIMuneButton");
@@ -228,6 +229,27 @@ public class RunSceneTests : Play
         Assert.Equal($"Bob:{distance}米", Saved().SaveRankingStringMsgArrat[1]);
         Do("click RanKingRuturnButton");
         Assert.NotNull(Find("StartManage"));
+    }
+
+    [Fact]
+    public void A_distance_that_beats_only_the_tenth_place_takes_it()
+    {
+        Boot();
+        Reboot(s =>
+        {
+            s.SaveRanKing10Array = new[] { 10000, 9000, 8000, 7000, 6000, 5000, 4000, 3000, 2000, 1 };
+            s.SaveRankingStringMsgArrat = Enumerable.Range(0, 10).Select(i => $"{(char)('A' + i)}:{s.SaveRanKing10Array[i]}米").ToArray();
+        });
+        Go();
+        Do("wait 2");
+        Crash();
+        int distance = Number(Text("overDistanceText"));
+        Do("click DieUIContinueButton");
+        Assert.True(Shown("inputNameUI"));
+        Do("type inputField Bob", "click InputOKButton");
+        Assert.Equal(($"I:2000米", $"Bob:{distance}米"), (Text("Rank9"), Text("Rank10")));
+        Assert.Equal(new[] { 10000, 9000, 8000, 7000, 6000, 5000, 4000, 3000, 2000, distance }, Saved().SaveRanKing10Array);
+        Assert.Equal($"Bob:{distance}米", Saved().SaveRankingStringMsgArrat[9]);
     }
 
     [Fact]
