@@ -28,6 +28,17 @@ public class RunSceneTests : Play
         Do("wait 3");
     }
 
+    /// <summary>A run of two seconds to the crash, then Continue; the distance it ended at.</summary>
+    static int CrashAndContinue()
+    {
+        Go();
+        Do("wait 2");
+        Crash();
+        int distance = Number(Text("overDistanceText"));
+        Do("click DieUIContinueButton");
+        return distance;
+    }
+
     static int Rivals => Engine.Scene().Count(g => g.GetComponent<Emeny>() != null);
 
     static int Number(string text) => int.Parse(text.TrimEnd('米'));
@@ -217,11 +228,7 @@ public class RunSceneTests : Play
             s.SaveRankingStringMsgArrat[0] = "Ann:9999米";
             s.SaveRankingStringMsgArrat[1] = "Cy:1米";
         });
-        Go();
-        Do("wait 2");
-        Crash();
-        int distance = Number(Text("overDistanceText"));
-        Do("click DieUIContinueButton");
+        int distance = CrashAndContinue();
         Assert.True(Shown("inputNameUI"));
         Assert.Equal(new[] { 9999, distance, 1 }, AllManage.RanKing10Array.Take(3));
         Do("type inputField Bob", "click InputOKButton");
@@ -240,11 +247,7 @@ public class RunSceneTests : Play
             s.SaveRanKing10Array = new[] { 10000, 9000, 8000, 7000, 6000, 5000, 4000, 3000, 2000, 1 };
             s.SaveRankingStringMsgArrat = Enumerable.Range(0, 10).Select(i => $"{(char)('A' + i)}:{s.SaveRanKing10Array[i]}米").ToArray();
         });
-        Go();
-        Do("wait 2");
-        Crash();
-        int distance = Number(Text("overDistanceText"));
-        Do("click DieUIContinueButton");
+        int distance = CrashAndContinue();
         Assert.True(Shown("inputNameUI"));
         Do("type inputField Bob", "click InputOKButton");
         Assert.Equal(($"I:2000米", $"Bob:{distance}米"), (Text("Rank9"), Text("Rank10")));
