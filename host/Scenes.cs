@@ -61,11 +61,17 @@ public static class Scenes
         return go.AddComponent<T>();
     }
 
+    // Clips are assets, loaded once a launch: an event a script adds stays for the scene's later loads.
+    static readonly Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
+
     static void Animate(GameObject go, float length, string startBool, string eventName = null, float eventTime = 0)
     {
-        var clip = new AnimationClip { name = go.name, length = length, startBool = startBool };
-        if (eventName != null)
-            clip.AddEvent(new AnimationEvent { functionName = eventName, time = eventTime });
+        if (!clips.TryGetValue(go.name, out var clip))
+        {
+            clips[go.name] = clip = new AnimationClip { name = go.name, length = length, startBool = startBool };
+            if (eventName != null)
+                clip.AddEvent(new AnimationEvent { functionName = eventName, time = eventTime });
+        }
         go.AddComponent<Animator>().runtimeAnimatorController = new RuntimeAnimatorController { animationClips = new[] { clip } };
     }
 
@@ -94,6 +100,7 @@ public static class Scenes
 
     public static void RegisterResources()
     {
+        clips.Clear();
         foreach (var name in new[] { "ButtonAudioObj", "ErrorAudio", "LaohujiAudio", "AddMinuteAudio", "GoldAudioPlay", "Tree" })
         {
             var sound = Engine.Prefab(new GameObject(name));

@@ -222,14 +222,14 @@ public class Emeny : MonoBehaviour
             Debug.DrawRay(b4, transform.forward * lodVluae, Color.red);
 
             // isRotate is false while a turn coroutine runs, so only one turn runs at a time. Hits
-            // on the +x rays lower yaw; hits on the -x rays raise it.
+            // on the +x rays lower yaw; hits on the -x rays raise it; both centre rays pick at random.
             if (isRotate)
             {
-                if (isRay1 || isRay2)
+                if ((isRay1 || isRay2) && !(isRay2 && isRay3))
                 {
                     StartCoroutine(RightRotation());
                 }
-                else if (isRay3 || isRay4)
+                else if ((isRay3 || isRay4) && !(isRay2 && isRay3))
                 {
                     StartCoroutine(LeftRotation());
                 }

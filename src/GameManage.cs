@@ -438,8 +438,8 @@ public class GameManage : MonoBehaviour
             overGetGoldCountText.text = GoldText.text;
             overDistanceText.text = currentDistanceText.text;
 
-            // Stores a minute count of the death moment using 30-day months.
-            AllManage.TimeValue = DateTime.Now.Month * 30 * 24 * 60 + DateTime.Now.Day * 24 * 60 + DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+            // Stores a minute count of the death moment.
+            AllManage.TimeValue = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute);
             DieUI.gameObject.SetActive(true);
             //暂停玩家移动
             player.GetComponent<MyPlayer>().MoveSpeed = 0;

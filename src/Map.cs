@@ -65,12 +65,12 @@ public class Map : MonoBehaviour
     {
         if (TreeCloseList.Count > 0)
         {
-            // Old trees are destroyed, but the list is never cleared, so it keeps references to
-            // destroyed objects and grows with every jump.
+            // Old trees are destroyed and the list is emptied for the new ones.
             for (int i = 0; i < TreeCloseList.Count; i++)
             {
                 Destroy(TreeCloseList[i].gameObject);
             }
+            TreeCloseList.Clear();
         }
         if (transform.name.Equals("May1"))
         {
@@ -120,6 +120,7 @@ public class Map : MonoBehaviour
             {
                 Destroy(GlodCloseList[i].gameObject);
             }
+            GlodCloseList.Clear();
         }
         // Inclusive bound places 6 coins per fill.
         for (int i = 0; i <= RomdomGoldCount; i++)

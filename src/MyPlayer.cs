@@ -101,7 +101,7 @@ public class MyPlayer : MonoBehaviour
     {
         if (isdie == false)
         {
-            transform.Translate(transform.forward * MoveSpeed * Time.deltaTime);
+            transform.Translate(transform.forward * MoveSpeed * Time.deltaTime, Space.World);
             //PC的鼠标操控
             if (Application.platform == RuntimePlatform.WindowsEditor)
             {
@@ -278,7 +278,7 @@ public class MyPlayer : MonoBehaviour
                             respeed -= 0.3f;
                         }
                         if (respeed != 0)
-                            transform.Translate(-transform.forward * (respeed * Time.deltaTime));
+                            transform.Translate(-transform.forward * (respeed * Time.deltaTime), Space.World);
                         break;
                     case 2:
                         MoveSpeed = 0;
@@ -292,7 +292,7 @@ public class MyPlayer : MonoBehaviour
                             respeed -= 0.3f;
                         }
                         if (respeed != 0)
-                            transform.Translate(transform.right * (respeed * Time.deltaTime));
+                            transform.Translate(transform.right * (respeed * Time.deltaTime), Space.World);
                         break;
                     case 3:
                         MoveSpeed = 0;
@@ -309,7 +309,7 @@ public class MyPlayer : MonoBehaviour
                             respeed -= 0.3f;
                         }
                         if (respeed != 0)
-                            transform.Translate(-transform.right * (respeed * Time.deltaTime));
+                            transform.Translate(-transform.right * (respeed * Time.deltaTime), Space.World);
                         break;
                     default:
                         break;
@@ -328,7 +328,7 @@ public class MyPlayer : MonoBehaviour
                     respeed -= 0.3f;
                 }
                 if (respeed != 0)
-                    transform.Translate(-transform.forward * (respeed * Time.deltaTime));
+                    transform.Translate(-transform.forward * (respeed * Time.deltaTime), Space.World);
             }
             // The Rigidbody is destroyed on the first dead step, so later slides are plain
             // transform moves.

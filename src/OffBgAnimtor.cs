@@ -22,8 +22,9 @@ public class OffBgAnimtor : MonoBehaviour
         AnimationEvent evt = new AnimationEvent();
         evt.functionName = "AwardAnimatorEV";
         evt.time = clip.length;
-
-        clip.AddEvent(evt);
+        // The clip is an asset that every load of the scene shares, so the event is added once.
+        if (!System.Array.Exists(clip.events, e => e.functionName == evt.functionName))
+            clip.AddEvent(evt);
 
     }
   
@@ -44,7 +45,7 @@ public class OffBgAnimtor : MonoBehaviour
         awadrPlane.SetActive(false);
         dyImage1.SetActive(true);
         Invoke("ColseDyImg", 3f);
-        AllManage.TimeValue = System.DateTime.Now.Month * 30 * 24 * 60 + System.DateTime.Now.Day * 24 * 60 + System.DateTime.Now.Hour * 60 + System.DateTime.Now.Minute;
+        AllManage.TimeValue = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMinute);
         StartManage._instantoin.SaveJson();
     }
     void ColseDyImg()

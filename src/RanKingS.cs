@@ -44,7 +44,7 @@ public class RanKingS : MonoBehaviour
         if (AllManage.IsUpdateRanking)
         {
             AllManage.IsUpdateRanking = false;
-            if (textArray[AllManage.I].Equals("0"))
+            if (textArray[AllManage.I].text.Equals("0"))
             {
                 textArray[AllManage.I].text = AllManage.PlayerName + ":" + AllManage.RanKing10Array[AllManage.I] + "米";
                 AllManage.RankingStringMsgArrat[AllManage.I] = textArray[AllManage.I].text;

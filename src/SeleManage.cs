@@ -14,7 +14,7 @@ public class SeleManage : MonoBehaviour
     {
         GameObject audio1 = Instantiate(buttonAudio);
         Destroy(audio1, 1f);
-        AllManage.TimeValue = System.DateTime.Now.Month * 30 * 24 * 60 + System.DateTime.Now.Day * 24 * 60 + System.DateTime.Now.Hour * 60 + System.DateTime.Now.Minute;
+        AllManage.TimeValue = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMinute);
         dorrPanel.SetActive(false);
         dorrPanel.SetActive(true);
         Invoke("ShowStartUI", 2f);
@@ -26,7 +26,7 @@ public class SeleManage : MonoBehaviour
         GameObject audio = Instantiate(buttonAudio);
         AllManage.IsStop = false;
         Destroy(audio, 1f);
-        AllManage.TimeValue = System.DateTime.Now.Month * 30 * 24 * 60 + System.DateTime.Now.Day * 24 * 60 + System.DateTime.Now.Hour * 60 + System.DateTime.Now.Minute;
+        AllManage.TimeValue = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMinute);
         SceneManager.LoadScene(1);
     }
    

@@ -170,9 +170,8 @@ public class SelectPlayer : MonoBehaviour
             {
                 upGoldSystemLvText.text = "满级:" + AllManage.GoldUpSystemLv;
             }
-            // Minutes counted as if every month had 30 days. Example: 3 Mar 10:05 → 3*43200 +
-            // 3*1440 + 10*60 + 5 = 134525.
-            AllManage.TimeValue = (System.DateTime.Now.Month * 30 * 24 * 60 + System.DateTime.Now.Day * 24 * 60 + System.DateTime.Now.Hour * 60 + System.DateTime.Now.Minute);
+            // Minutes since the year 1, so gaps across a month or year end come out right.
+            AllManage.TimeValue = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMinute);
 
         }
         Debug.DrawRay(Camera.main.transform.position, Camera.main.transform.forward * 10, Color.red);

@@ -24,7 +24,7 @@ public class SnowMove : MonoBehaviour
             isSpeed=false;
             speed = 30;
         }
-        transform.Translate(transform.forward * speed * Time.deltaTime);//滑雪速度
+        transform.Translate(transform.forward * speed * Time.deltaTime, Space.World);//滑雪速度
     }
     void StopThis(Collider o)
     {

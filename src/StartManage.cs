@@ -265,10 +265,9 @@ public class StartManage : MonoBehaviour {
     /// 退出游戏
     /// </summary>
     public void OnQuitButton() {
-        // Minutes since the start of the year with 30-day months and no year part. OffLineGold
-        // subtracts this value, so a quit in December and a return in January gives a negative gap
-        // and no reward.
-        AllManage.TimeValue = DateTime.Now.Month * 30 * 24 * 60 + DateTime.Now.Day * 24 * 60 + DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+        // Minutes since the year 1. OffLineGold subtracts this value, so a quit in December and a
+        // return in January gives the real gap.
+        AllManage.TimeValue = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute);
         GameObject audioGameobj = Instantiate(buttonAudio);
         Destroy(audioGameobj, 1);
         // The quit time is saved before the Android activity method is called, because the process
@@ -406,13 +405,13 @@ public class StartManage : MonoBehaviour {
                 // The first-visit branch sets the timestamp, so a zero TimeValue only marks a
                 // missing or fresh save. No gold is added here; awardGoldCount is only the amount
                 // to show.
-                AllManage.TimeValue = DateTime.Now.Month * 30 * 24 * 60 + DateTime.Now.Day * 24 * 60 + DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+                AllManage.TimeValue = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute);
                 return;
             }
             awardMessage.text = "嗨！欢迎回来！您不在的这段时间里系统为您增加收益";
             // Same minute formula as OnQuitButton. Both must stay identical or the gaps below are
             // meaningless.
-            int timeValue = DateTime.Now.Month * 30 * 24 * 60 + DateTime.Now.Day * 24 * 60 + DateTime.Now.Hour * 60 + DateTime.Now.Minute;
+            int timeValue = (int)(DateTime.Now.Ticks / TimeSpan.TicksPerMinute);
             // The gap is in minutes. Under 30 minutes, or negative, falls through to the final
             // return and no panel appears.
             if (timeValue - AllManage.TimeValue >= 30 && timeValue - AllManage.TimeValue <= 59)

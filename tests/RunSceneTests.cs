@@ -73,8 +73,10 @@ public class RunSceneTests : Play
         Assert.InRange(turned, 300, 320);
         Do("wait 0.5");
         Assert.True(Player.eulerAngles.y > turned);
-        Do("drag 5 1");
+        float z = Player.position.z;
+        Do("drag 5 0.4");
         Assert.InRange(Player.eulerAngles.y, 275, 300);
+        Assert.True(Player.position.z > z);
     }
 
     [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>Scene 0: boot, offline reward, gift offers, paying, quit, start, character select, buying, upgrades, gacha.</summary>
 public class StartSceneTests : Play
 {
-    static int Minutes(DateTime t) => t.Month * 30 * 24 * 60 + t.Day * 24 * 60 + t.Hour * 60 + t.Minute;
+    static int Minutes(DateTime t) => (int)(t.Ticks / TimeSpan.TicksPerMinute);
 
     static SelectPlayer Select => SelectPlayer._instance;
 
@@ -48,6 +48,12 @@ public class StartSceneTests : Play
         Assert.Equal(500, Saved().SavePlyaerGoldCount);
         Do("wait 3");
         Assert.False(Shown("dyImage1"));
+        AllManage.TimeValue -= 45;
+        StartManage._instantoin.SaveJson();
+        Do("click StartRanKingButton", "click RanKingRuturnButton");
+        Assert.True(Shown("awardPanel"));
+        Do("click ReceiveAwardButton", "wait 1");
+        Assert.Equal(500 + StartManage._instantoin.awardGoldCount, AllManage.PlayerGold);
     }
 
     [Fact]
@@ -61,6 +67,8 @@ public class StartSceneTests : Play
         Assert.Equal(StartManage._instantoin.awardGoldCount + "金币", Text("awardGoldCountText"));
         Reboot(s => s.SaveTimeValue = now - 10);
         Assert.False(Shown("awardPanel"));
+        Reboot(s => s.SaveTimeValue = Minutes(DateTime.Now.AddYears(-1)));
+        Assert.Equal("2000金币", Text("awardGoldCountText"));
     }
 
     [Fact]

@@ -135,9 +135,11 @@ namespace UnityEngine
         public float length;
         /// <summary>Set by the host: the bool that starts the clip, or null to play it each time the object is enabled.</summary>
         public string startBool;
-        internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        readonly List<AnimationEvent> added = new List<AnimationEvent>();
 
-        public void AddEvent(AnimationEvent evt) => events.Add(evt);
+        public AnimationEvent[] events => added.ToArray();
+
+        public void AddEvent(AnimationEvent evt) => added.Add(evt);
     }
 
     public class RuntimeAnimatorController : Object
@@ -180,7 +182,7 @@ namespace UnityEngine
             fired += due.Count;
             foreach (var e in due)
                 Engine.Send(gameObject, e.functionName, null);
-            if (clipTime >= playing.length && fired >= playing.events.Count)
+            if (clipTime >= playing.length && fired >= playing.events.Length)
                 playing = null;
         }
     }
