@@ -164,7 +164,7 @@ public static class Scenes
         Btn(startUI, "ShowDorrAnimation", manage.OnShowDorrAnimation);
         Btn(startUI, "StartRanKingButton", manage.OnStartRanKingButton);
         Btn(startUI, "QuitGameButton", manage.OnQuitGameButton);
-        Btn(startUI, "StartShortShowButton", () => ShortManage._instenct.OnStartShortShowButton());
+        Btn(startUI, "StartShortShowButton", () => ShortManage._instance.OnStartShortShowButton());
         Btn(startUI, "NiuDan", () => niuDanPanel.SetActive(true));
 
         // Character select: five characters in a row, the camera facing them from z = -10.

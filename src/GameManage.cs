@@ -100,8 +100,8 @@ public class GameManage : MonoBehaviour
         {
             //弹出新手界面
             AllManage.isGuidance = false;
-            StartManage._instantoin.SaveJson();
-            StartManage._instantoin.LoadJson();
+            StartManage._instance.SaveJson();
+            StartManage._instance.LoadJson();
             //暂停时间
             Time.timeScale = 0;
             GuidancePanel.gameObject.SetActive(true);
@@ -143,7 +143,7 @@ public class GameManage : MonoBehaviour
             snowToggle.isOn = false;
         }
 
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
 
     }
 
@@ -221,7 +221,7 @@ public class GameManage : MonoBehaviour
     {
         GameObject temp = Instantiate(buttonAudio);
         Destroy(temp, 1f);
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
         SceneManager.LoadScene(0);
     }
     //按设置按钮
@@ -398,7 +398,7 @@ public class GameManage : MonoBehaviour
             {
                 isUpdateMaxDistance = false;
                 AllManage.PlayerMaxMinute = currentDistanceNum;
-                StartManage._instantoin.SaveJson();
+                StartManage._instance.SaveJson();
             }
             //比较过去距离和现在的距离
             if (isPlayAudio == true)
@@ -452,7 +452,7 @@ public class GameManage : MonoBehaviour
     {
         GameObject temp = Instantiate(buttonAudio);
         Destroy(temp, 1f);
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
         // Walks the ranking from best to worst and inserts at the first slot the distance matches
         // or beats, shifting lower entries down by one and dropping the last.
         for (int i = 0; i < AllManage.RanKing10Array.Length; i++)
@@ -475,7 +475,7 @@ public class GameManage : MonoBehaviour
                         AllManage.RanKing10Array[i] = currentDistanceNum;
                         isUqdateRanking = true;
                         AllManage.IsUpdateRanking = true;
-                        StartManage._instantoin.SaveJson();
+                        StartManage._instance.SaveJson();
                         break;
                     }
                 }
@@ -496,7 +496,7 @@ public class GameManage : MonoBehaviour
         }
         else
         {
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
             //进入排行界面
             SceneManager.LoadScene(2);
         }
@@ -505,7 +505,7 @@ public class GameManage : MonoBehaviour
     //死亡界面再来一局界面
     public void OnDieUIPlayButton()
     {
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
         GameObject temp = Instantiate(buttonAudio);
         Destroy(temp, 1f);
         SceneManager.LoadScene(0);
@@ -519,7 +519,7 @@ public class GameManage : MonoBehaviour
     //检查输入名字按钮的监听
     public void OnInputOKButton()
     {
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
         // An empty name is stored as a fixed default name before the ranking scene loads.
         if (inputField.text == string.Empty)
         {

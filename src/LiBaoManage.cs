@@ -146,20 +146,20 @@ public class LiBaoManage : MonoBehaviour
             {
                 AllManage.PlayerGold += 10000;
                 LiBao1_DaoJuK.SetActive(true);
-                StartManage._instantoin.SaveJson();
+                StartManage._instance.SaveJson();
                 print("下发道具：10000金币");
             }
             else if (LiBao_Serial == 1)
             {
                 AllManage.PlayerGold += 30000;
                 LiBao2_DaoJuK.SetActive(true);
-                StartManage._instantoin.SaveJson();
+                StartManage._instance.SaveJson();
                 print("下发道具：30000金币");
             }
 
             ColseLiBao();
             SelectPlayer._instance.UpdatePlayerMsg();
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
             print("支付完成,保存数据,道具ID为：" + LiBao_Serial);
         }
         catch (Exception ex)
@@ -176,18 +176,18 @@ public class LiBaoManage : MonoBehaviour
             {
                 ColseLiBao();
                 AllManage.PlayerGold += 10000;
-                StartManage._instantoin.SaveJson();
+                StartManage._instance.SaveJson();
                 print("下发道具：10000金币”");
             }
             else if (RsId == 1)
             {
                 ColseLiBao();
                 AllManage.PlayerGold += 30000;
-                StartManage._instantoin.SaveJson();
+                StartManage._instance.SaveJson();
                 print("下发道具:30000金币”");
             }
             SelectPlayer._instance.UpdatePlayerMsg();
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
             print("补发道具完成,保存数据,补发Id" + RsId);
         }
         catch (Exception ex)

@@ -154,7 +154,7 @@ public class NiuDanManage : MonoBehaviour
         }
         //开启消息窗口
         prizePanel.SetActive(true);
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
     }
     public void OnNiuDanOKButton()
     {

@@ -40,13 +40,13 @@ public class OffBgAnimtor : MonoBehaviour
         //离线奖励加入金币音效
         GameObject audioObj = Instantiate(addGoldAudio);
         Destroy(audioObj, 3f);
-        AllManage.PlayerGold += StartManage._instantoin.awardGoldCount;
+        AllManage.PlayerGold += StartManage._instance.awardGoldCount;
         showGoldText.text = AllManage.PlayerGold + string.Empty;
         awadrPlane.SetActive(false);
         dyImage1.SetActive(true);
         Invoke("ColseDyImg", 3f);
         AllManage.TimeValue = (int)(System.DateTime.Now.Ticks / System.TimeSpan.TicksPerMinute);
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
     }
     void ColseDyImg()
     {

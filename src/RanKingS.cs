@@ -63,7 +63,7 @@ public class RanKingS : MonoBehaviour
                     }
                 }
             }
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
         }
 
     }

@@ -92,7 +92,7 @@ public class SelectPlayer : MonoBehaviour
         {
             AllManage.goldSystemUpGold = goldUpGold;
             AllManage.goldUpValue = goldUpValue;
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
         }
         else
         {
@@ -385,7 +385,7 @@ public class SelectPlayer : MonoBehaviour
                     break;
                 }
             }
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
 
         }
         else
@@ -448,7 +448,7 @@ public class SelectPlayer : MonoBehaviour
                     AllManage.PlayerModelIsUsing[Key] = PlayerPrefabsList[i].isUsable;
                 }
             }
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
         }
     }
     /// <summary>
@@ -475,7 +475,7 @@ public class SelectPlayer : MonoBehaviour
                 AllManage.PlayerModelIsUsing[Key] = PlayerPrefabsList[i].isUsable;
             }
         }
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
     }
 
 
@@ -596,7 +596,7 @@ public class SelectPlayer : MonoBehaviour
                 lvText.text = "等级:" + CurrentPlayerModel.Lv;
                 speedText.text = CurrentPlayerModel.showSpeed + "滑力";
                 upgoldText.text = CurrentPlayerModel.upgradeGold + "金币";
-                StartManage._instantoin.SaveJson();
+                StartManage._instance.SaveJson();
             }
             else
             {
@@ -632,7 +632,7 @@ public class SelectPlayer : MonoBehaviour
             upGoldSystemGoldText.text = AllManage.goldSystemUpGold + "金币";
             upGoldSystemLvText.text = "等级:" + AllManage.GoldUpSystemLv;
             upGoldSystemValueText.text = AllManage.goldUpValue + "%";
-            StartManage._instantoin.SaveJson();
+            StartManage._instance.SaveJson();
         }
         else
         {
@@ -724,7 +724,7 @@ public class SelectPlayer : MonoBehaviour
     /// </summary>
     public void On_ChouZhi()
     {
-        ShortManage._instenct.OnShortShowButton();
+        ShortManage._instance.OnShortShowButton();
         OnBuyReturnButton();
     }
 

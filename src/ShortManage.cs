@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class ShortManage : MonoBehaviour
 {
-    public static ShortManage _instenct;
+    public static ShortManage _instance;
     public GameObject shortPanel1;
     public GameObject shortPanel2;
 
     GameObject buttonAudio;
     private void Awake()
     {
-        _instenct = this;
+        _instance = this;
     }
     // Use this for initialization
     void Start()

@@ -21,7 +21,7 @@ public class StartManage : MonoBehaviour {
     /// <summary>
     /// 启动界面管理器的唯一实例
     /// </summary>
-    public static StartManage _instantoin;
+    public static StartManage _instance;
 
     /// <summary>
     /// 退游戏介面
@@ -75,7 +75,7 @@ public class StartManage : MonoBehaviour {
 
     private void Awake()
     {
-        _instantoin =this;
+        _instance =this;
 
         // The splash panel is shown before Start runs.
         if (AllManage.isShowSp_Img) {
@@ -177,7 +177,7 @@ public class StartManage : MonoBehaviour {
     /// </summary>
     public void OnShowDorrAnimation()
     {
-        _instantoin.SaveJson();
+        _instance.SaveJson();
         GameObject audioGameobj = Instantiate(buttonAudio);
         Destroy(audioGameobj, 1);
 

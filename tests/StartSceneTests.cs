@@ -49,11 +49,11 @@ public class StartSceneTests : Play
         Do("wait 3");
         Assert.False(Shown("dyImage1"));
         AllManage.TimeValue -= 45;
-        StartManage._instantoin.SaveJson();
+        StartManage._instance.SaveJson();
         Do("click StartRanKingButton", "click RanKingRuturnButton");
         Assert.True(Shown("awardPanel"));
         Do("click ReceiveAwardButton", "wait 1");
-        Assert.Equal(500 + StartManage._instantoin.awardGoldCount, AllManage.PlayerGold);
+        Assert.Equal(500 + StartManage._instance.awardGoldCount, AllManage.PlayerGold);
     }
 
     [Fact]
@@ -63,8 +63,8 @@ public class StartSceneTests : Play
         int now = Minutes(DateTime.Now);
         Reboot(s => { s.SaveTimeValue = now - 45; s.SavegoldUpValue = 150; });
         Assert.Equal("嗨！欢迎回来！您不在的这段时间里系统为您增加收益", Text("awardMessage"));
-        Assert.InRange(StartManage._instantoin.awardGoldCount, 15, 28);
-        Assert.Equal(StartManage._instantoin.awardGoldCount + "金币", Text("awardGoldCountText"));
+        Assert.InRange(StartManage._instance.awardGoldCount, 15, 28);
+        Assert.Equal(StartManage._instance.awardGoldCount + "金币", Text("awardGoldCountText"));
         Reboot(s => s.SaveTimeValue = now - 10);
         Assert.False(Shown("awardPanel"));
         Reboot(s => s.SaveTimeValue = Minutes(DateTime.Now.AddYears(-1)));
@@ -122,7 +122,7 @@ public class StartSceneTests : Play
         LiBaoManage._instance.DownDJ("0");
         Assert.Equal(40500, AllManage.PlayerGold);
         Assert.Equal(40500, Saved().SavePlyaerGoldCount);
-        StartManage._instantoin.ReissueDaoJu("1");
+        StartManage._instance.ReissueDaoJu("1");
         Assert.Equal(70500, Saved().SavePlyaerGoldCount);
         Do("click StartShortReturnButton");
         Assert.False(Shown("shortPanel1"));
