@@ -42,7 +42,7 @@ public class Emeny : MonoBehaviour
     private bool isRay1 = false, isRay2 = false, isRay3 = false, isRay4 = false, iscolisiTree = false, isAtkPlayer = false, isMove;
     private bool isColisionPlayer;
 
-    private int lodVluae = 15;
+    private int rayLength = 15;
     private bool isRotate = true;
     private bool isBagde = true;
     // Use this for initialization
@@ -73,7 +73,7 @@ public class Emeny : MonoBehaviour
         manage = GameObject.Find("MyGameManage");
 
         // Each racer owns one smoke instance, which follows it in Update.
-        smokeobj = UnityEngine.Object.Instantiate(whiteSmoke);
+        smokeobj = Instantiate(whiteSmoke);
         rig = GetComponent<Rigidbody>();
 
         GoldAudioBagde = Resources.Load("GoldAudioPlay") as GameObject;
@@ -103,8 +103,8 @@ public class Emeny : MonoBehaviour
         // Destroy takes effect at the end of the frame, so the rest of this step still runs.
         if (transform.position.y > 2)
         {
-            UnityEngine.Object.Destroy(gameObject);
-            UnityEngine.Object.Destroy(smokeobj.gameObject);
+            Destroy(gameObject);
+            Destroy(smokeobj.gameObject);
         }
         EnemyMove(MoveSpeed);
         EnemyDie();
@@ -157,7 +157,7 @@ public class Emeny : MonoBehaviour
             // -0.4 and -1.4. A hit on anything but a tree leaves the flag as it was.
             Vector3 b1 = new Vector3(transform.position.x + 1.5f, transform.position.y - 1.0f, transform.position.z);
             Ray ray1 = new Ray(b1, transform.forward);
-            if (Physics.Raycast(ray1, out hit, lodVluae))
+            if (Physics.Raycast(ray1, out hit, rayLength))
             {
                 if (hit.transform.tag.Equals("Tree"))
                 {
@@ -168,14 +168,14 @@ public class Emeny : MonoBehaviour
             {
                 isRay1 = false;
             }
-            Debug.DrawRay(b1, transform.forward.normalized * lodVluae, Color.red);
+            Debug.DrawRay(b1, transform.forward.normalized * rayLength, Color.red);
 
 
 
             RaycastHit hit1;
             Vector3 b2 = new Vector3(transform.position.x + 0.4f, transform.position.y - 1.0f, transform.position.z);
             Ray ray2 = new Ray(b2, transform.forward);
-            if (Physics.Raycast(ray2, out hit1, lodVluae))
+            if (Physics.Raycast(ray2, out hit1, rayLength))
             {
                 if (hit1.transform.tag.Equals("Tree"))
                 {
@@ -186,12 +186,12 @@ public class Emeny : MonoBehaviour
             {
                 isRay2 = false;
             }
-            Debug.DrawRay(b2, transform.forward * lodVluae, Color.red);
+            Debug.DrawRay(b2, transform.forward * rayLength, Color.red);
 
             RaycastHit hit2;
             Vector3 b3 = new Vector3(transform.position.x - 0.4f, transform.position.y - 1.0f, transform.position.z);
             Ray ray3 = new Ray(b3, transform.forward);
-            if (Physics.Raycast(ray3, out hit2, lodVluae))
+            if (Physics.Raycast(ray3, out hit2, rayLength))
             {
                 if (hit2.transform.tag.Equals("Tree"))
                 {
@@ -202,13 +202,13 @@ public class Emeny : MonoBehaviour
             {
                 isRay3 = false;
             }
-            Debug.DrawRay(b3, transform.forward * lodVluae, Color.red);
+            Debug.DrawRay(b3, transform.forward * rayLength, Color.red);
 
 
             RaycastHit hit3;
             Vector3 b4 = new Vector3(transform.position.x - 1.4f, transform.position.y - 1.0f, transform.position.z);
             Ray ray4 = new Ray(b4, transform.forward);
-            if (Physics.Raycast(ray4, out hit3, lodVluae))
+            if (Physics.Raycast(ray4, out hit3, rayLength))
             {
                 if (hit3.transform.tag.Equals("Tree"))
                 {
@@ -219,7 +219,7 @@ public class Emeny : MonoBehaviour
             {
                 isRay4 = false;
             }
-            Debug.DrawRay(b4, transform.forward * lodVluae, Color.red);
+            Debug.DrawRay(b4, transform.forward * rayLength, Color.red);
 
             // isRotate is false while a turn coroutine runs, so only one turn runs at a time. Hits
             // on the +x rays lower yaw; hits on the -x rays raise it; both centre rays pick at random.
@@ -235,8 +235,8 @@ public class Emeny : MonoBehaviour
                 }
                 else if (isRay2 && isRay3)
                 {
-                    int str = UnityEngine.Random.Range(1, 3);
-                    if (str == 1)
+                    int randomNum = UnityEngine.Random.Range(1, 3);
+                    if (randomNum == 1)
                     {
                         StartCoroutine(RightRotation());
                     }
@@ -309,8 +309,8 @@ public class Emeny : MonoBehaviour
         {
             if (AllManage.isPlayAudio)
             {
-                GameObject AddBadgeObj = UnityEngine.Object.Instantiate(MenXaingAudio);
-                UnityEngine.Object.Destroy(AddBadgeObj, 2);
+                GameObject AddBadgeObj = Instantiate(MenXaingAudio);
+                Destroy(AddBadgeObj, 2);
             }
 
             if (isAtkPlayer)
@@ -337,8 +337,8 @@ public class Emeny : MonoBehaviour
         if (isBagde)
         {
             isBagde = false;
-            GameObject AddBadgeObj = UnityEngine.Object.Instantiate(GoldAudioBagde);
-            UnityEngine.Object.Destroy(AddBadgeObj, 2);
+            GameObject AddBadgeObj = Instantiate(GoldAudioBagde);
+            Destroy(AddBadgeObj, 2);
             for (int i = 0; i < addBadgeSpriteList.Count; i++)
             {
                 if (addBadgeSpriteList[i].transform.name.Equals(enemyBagde.name))
@@ -372,7 +372,7 @@ public class Emeny : MonoBehaviour
     {
         if (isdie)
         {
-            UnityEngine.Object.Destroy(rig);
+            Destroy(rig);
             if (!iscolisiTree && !isColisionPlayer)
             {
                 MoveSpeed = 0;
@@ -457,8 +457,8 @@ public class Emeny : MonoBehaviour
 
             }
 
-            UnityEngine.Object.Destroy(smokeobj.gameObject, 5);
-            UnityEngine.Object.Destroy(gameObject, 10);
+            Destroy(smokeobj.gameObject, 5);
+            Destroy(gameObject, 10);
         }
     }
 
