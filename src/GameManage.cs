@@ -354,36 +354,36 @@ public class GameManage : MonoBehaviour
                 {
                     // The random result is always replaced by 2, so the gift branch is taken
                     // whenever CLID is 3 or 4.
-                    int ss = UnityEngine.Random.Range(1, 3);
-                    ss = 2;
-                    if (ss == 2)
+                    int randomNum = UnityEngine.Random.Range(1, 3);
+                    randomNum = 2;
+                    if (randomNum == 2)
                     {
                         // Builds a rough seconds count from fixed 30-day months and 360-day years
                         // counted from 2010; the gift shows when 30 or more of these seconds have
                         // passed since Time30_2, or always when CLID is 4.
-                        Int32 t1 = DateTime.Now.Year - 2010;
-                        Int32 t2 = t1 * 12 * 30 * 24 * 60 * 60;
+                        int years = DateTime.Now.Year - 2010;
+                        int yearSeconds = years * 12 * 30 * 24 * 60 * 60;
 
-                        Int32 t3 = DateTime.Now.Month * 30 * 24 * 60 * 60 + DateTime.Now.Day * 24 * 60 * 60 + DateTime.Now.Hour * 60 * 60 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
+                        int restSeconds = DateTime.Now.Month * 30 * 24 * 60 * 60 + DateTime.Now.Day * 24 * 60 * 60 + DateTime.Now.Hour * 60 * 60 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
 
-                        int j = t2 + t3 - AllManage.Time30_2;
+                        int timeGap = yearSeconds + restSeconds - AllManage.Time30_2;
 
 
 
-                        if (j >= 30 || AllManage.CLID == 4)
+                        if (timeGap >= 30 || AllManage.CLID == 4)
                         {
-                            print("时间差为：" + j);
-                            AllManage.Time30_2 = t2 + t3;
+                            print("时间差为：" + timeGap);
+                            AllManage.Time30_2 = yearSeconds + restSeconds;
                             LiBaoManage._instance.ShowLiBao(LiBaoType.LIBAO2);
                         }
                         else
                         {
-                            print("弹出的时间不够，时间差为：" + j);
+                            print("弹出的时间不够，时间差为：" + timeGap);
                         }
                     }
                     else
                     {
-                        print("随机数为：" + ss);
+                        print("随机数为：" + randomNum);
                     }
                 }
                 else

@@ -213,16 +213,16 @@ public class StartManage : MonoBehaviour {
         if (((time - AllManage.Time30 >= 30) && AllManage.isshowLiBao)|| (AllManage.CLID == 4))
         {
             print("礼包弹出时间差" + (time - AllManage.Time30));
-            // num is fixed at 2, so only the LIBAO2 branch runs.
-            int num = 2;
-            if ((num == 1 && AllManage.dayOpenNum_LiBao1 <= 4) || (AllManage.CLID == 4 && num == 1))
+            // randomNum is fixed at 2, so only the LIBAO2 branch runs.
+            int randomNum = 2;
+            if ((randomNum == 1 && AllManage.dayOpenNum_LiBao1 <= 4) || (AllManage.CLID == 4 && randomNum == 1))
             {
                 LiBaoManage._instance.ShowLiBao(LiBaoType.LIBAO1);
                 AllManage.day = DateTime.Now.Day;
                 // The cooldown base and the day are written only when an offer is actually shown.
                 AllManage.Time30 = (DateTime.Now.Year - 2010) * 12 * 30 * 24 * 60 * 60 + DateTime.Now.Month * 30 * 24 * 60 * 60 + DateTime.Now.Day * 24 * 60 * 60 + DateTime.Now.Hour * 60 * 60 + DateTime.Now.Minute * 60 + DateTime.Now.Second;
             }
-            else if (num == 2)
+            else if (randomNum == 2)
             {
                 LiBaoManage._instance.ShowLiBao(LiBaoType.LIBAO2);
                 AllManage.day = DateTime.Now.Day;
@@ -230,7 +230,7 @@ public class StartManage : MonoBehaviour {
             }
             else
             {
-                print("随机数为:" + num);
+                print("随机数为:" + randomNum);
             }
         }
         else {
