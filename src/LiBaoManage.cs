@@ -118,7 +118,7 @@ public class LiBaoManage : MonoBehaviour
         {
             using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                currentActivity.Call("Pay", new object[] { id.ToString(), price.ToString(), "" + GoodInfo.ToString()});
+                currentActivity.Call("Pay", new object[] { id.ToString(), price.ToString(), GoodInfo});
             }
         }
         print("发起购买请求，下发道具ID：" + LiBao_Serial + ",道具价格：" + price + "，道具名称" + GoodInfo + "");

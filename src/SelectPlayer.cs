@@ -339,8 +339,8 @@ public class SelectPlayer : MonoBehaviour
             Forbidden.gameObject.SetActive(true);
             BuyButton.gameObject.SetActive(true);
             BadgeSlider.transform.Find("BadgeImage").GetComponent<Image>().sprite = CurrentPlayerModel.BadgeImage;
-            BadgeSlider.transform.transform.Find("BadgeSlider").transform.Find("BadgeImage").GetComponent<Image>().fillAmount = (float)CurrentPlayerModel.GetBadgeCount / (float)CurrentPlayerModel.BadgeCount;
-            BadgeSlider.transform.transform.Find("BadgeSlider").transform.Find("BadgeText").GetComponent<Text>().text = CurrentPlayerModel.GetBadgeCount + "/" + CurrentPlayerModel.BadgeCount;
+            BadgeSlider.transform.Find("BadgeSlider").transform.Find("BadgeImage").GetComponent<Image>().fillAmount = (float)CurrentPlayerModel.GetBadgeCount / CurrentPlayerModel.BadgeCount;
+            BadgeSlider.transform.Find("BadgeSlider").transform.Find("BadgeText").GetComponent<Text>().text = CurrentPlayerModel.GetBadgeCount + "/" + CurrentPlayerModel.BadgeCount;
             BuyButtonText.text = CurrentPlayerModel.Price + "";
             BadgeSlider.gameObject.SetActive(true);
         }
